@@ -24,8 +24,7 @@ namespace MToolkit.Controls.Draw
                 {
                     try
                     {
-                        var p = new IntPtr((long)src);
-                        d3dSource.Render(p);
+                        d3dSource.Render(src);
                     }
                     catch
                     {
